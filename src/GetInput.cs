@@ -22,10 +22,7 @@ public class GetInput : MonoBehaviour
         
     }
 
-    /// <summary>
-    /// Unity only calls the method spelled OnGUI, so as named this is not invoked by the engine.
-    /// </summary>
-    void OnGui()
+    void OnGUI()
     {
         GUI.Box(new Rect(10, 10, 100, 90), pl1 + "Please Enter Your Text");
         print("working");
