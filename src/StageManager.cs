@@ -250,8 +250,8 @@ public class StageManager : MonoBehaviour
         Vector3 v = cam.transform.position;
         float velocity = 0.0F;
         float result;
-        // Cameras already at or right of 0 skip the slide.
-        while ((cam.transform.position.x < 0) && (Time.time - startTime < 5))
+        // Cameras left or right of 0 slide back; one already at 0 skips the slide.
+        while ((cam.transform.position.x != 0) && (Time.time - startTime < 5))
         {
             // velocity is carried across frames by ref so SmoothDamp can ease in and out; with a
             // smooth time of 1 it takes about a second to settle.

@@ -147,6 +147,11 @@ public class GameTests
         Assert.Equal(GS.Win, GameManager.GM.GetState());
         Assert.Equal("Winner: c", LastLine());
         Assert.Equal(2, screen.ToString().Split("death").Length - 1);
+
+        // a ready-up after the round slides the camera back from the right
+        GameManager.GM.GetReady();
+        Run(5.25f);
+        Assert.InRange(sm.cam.transform.position.x, 0f, 0.1f);
     }
 
     [Fact]
