@@ -138,24 +138,23 @@ public class StageManager : MonoBehaviour
             // get a list of all players
             GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
             
-            // Despite its name this counts players who are out, not players left.
-            int playersLeft = 0;
+            int playersOut = 0;
 
             //adding up all players out of the game
             if (!p1.activeInHierarchy)
-            { playersLeft++; }
+            { playersOut++; }
 
             if (!p2.activeInHierarchy)
-            { playersLeft++; }
+            { playersOut++; }
 
             if (!p3.activeInHierarchy)
-            { playersLeft++; }
+            { playersOut++; }
 
             if (!p4.activeInHierarchy)
-            { playersLeft++; }
+            { playersOut++; }
 
             //if three players are out, the remaining active is the winner
-            if (playersLeft >= 3)
+            if (playersOut >= 3)
             {
                 for (int i = 0; i < players.Length; i++)
                 {
