@@ -188,8 +188,8 @@ public class StageManager : MonoBehaviour
         //activate only the necessary players
         p1.SetActive(true);
         p2.SetActive(true);
-        p3.SetActive((GameManager.GM.GetNumPlayers()>=3));
-        p4.SetActive((GameManager.GM.GetNumPlayers()>=4));
+        p3.SetActive(GameManager.GM.GetNumPlayers()>=3);
+        p4.SetActive(GameManager.GM.GetNumPlayers()>=4);
 
         //activate the text (announce instructions)
         readyText.text = "All players must jump or punch to continue!";
@@ -246,7 +246,6 @@ public class StageManager : MonoBehaviour
     {
         GetReady();
         float startTime = Time.time;
-        Vector3 v = cam.transform.position;
         float velocity = 0.0F;
         float result;
         // Cameras left or right of 0 slide back; one already at 0 skips the slide.
